@@ -153,8 +153,6 @@ namespace BIRDS_3_CW_Analysis_Software
 
             if (bin_code[1][2] == '1') sc_pZ = "Sunshine";
             else sc_pZ = "Shadow";
-        
-            string str;
 
             for (int i = 0; i < 5; i++)
             {
@@ -162,8 +160,7 @@ namespace BIRDS_3_CW_Analysis_Software
                // always between 0 and 31.
                time_bin[i] = bin_code[1][i + 3];
             }
-            str = new string(time_bin);
-            time_num = Convert.ToInt32(str, 2);
+            time_num = Convert.ToInt32(new string(time_bin), 2);
         }
 
         /* CW responces of type 2
@@ -238,13 +235,11 @@ namespace BIRDS_3_CW_Analysis_Software
             if (bin_code[0][7] == '1') UL_success = "Success";
             else UL_success = "Not Success";
 
-            string str;
             for (int i = 0; i < 8; i++) bp_temp_c[i] = bin_code[1][i];
-            str = new string(bp_temp_c);
             // Raw byte scaled by 16 then by 2.5 V / 4096 in millivolts, minus a 500 mV offset,
             // divided by 10 mV per degree. Example: byte 0x50 = 80 gives 80*16 = 1280, *2500/4096
             // = 781.25 mV, minus 500 = 281.25, /10 = 28.125.
-            BP_temp = (Convert.ToInt32(str, 2) * 16 * 2.5 * 1000 / 4096 - 500) / 10;
+            BP_temp = (Convert.ToInt32(new string(bp_temp_c), 2) * 16 * 2.5 * 1000 / 4096 - 500) / 10;
         }
 
         static string[] Split_byte(string str, int count)
