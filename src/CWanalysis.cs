@@ -67,17 +67,17 @@ namespace BIRDS_3_CW_Analysis_Software
             {
                // Splits the code into five two-character bytes. The first three are measurement
                // bytes and the last two are flag bytes.
-               string[] temp = Split_byte(code, 2);
+               string[] bytes = Split_byte(code, 2);
                 for(int i = 0; i <3; i++)
                 {
-                    bat_gyro[i] = Convert.ToInt32(temp[i], 16);
+                    bat_gyro[i] = Convert.ToInt32(bytes[i], 16);
                 }
                 for(int i = 0; i <2; i++)
                 {
                     // PadLeft keeps each flag string at eight characters so that index 0 is always
                     // the most significant bit. Without it, small values would move every flag
                     // index.
-                    bin_code[i] = Convert.ToString(Convert.ToInt32(temp[i + 3], 16), 2).PadLeft(8, '0');
+                    bin_code[i] = Convert.ToString(Convert.ToInt32(bytes[i + 3], 16), 2).PadLeft(8, '0');
                 }
                 // The top bit of the fourth byte picks the frame layout. Each branch sets only its
                 // own fields, so fields from the other type keep stale values.
