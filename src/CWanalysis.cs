@@ -121,7 +121,7 @@ namespace BIRDS_3_CW_Analysis_Software
             // = 192 gives 0.75*3.256*2 = 4.884.
             bat_vol = bat_gyro[0] / 256 * 3.256 * 2;
             // Current falls as the raw byte rises. Example: byte 0x80 = 128 gives -2.99589*2048 +
-            // 6129.78533, about -5.78.
+            // 6129.78533, about -5.80.
             bat_cur = -2.99589 * bat_gyro[1] * 16 + 6129.78533;
             // Temperature falls as the byte rises. Example: byte 0x80 = 128 gives 75 -
             // 0.5*3.256*30 = 26.16.
